@@ -42,6 +42,7 @@ namespace Fenvarex.Bm3.Datanode {
 
     public void Clear() {
       child_list_.Clear();
+      ResIdeNode.ClearChild();
     }
 
     public NodeBase Add(NodeBase child) {
@@ -131,7 +132,8 @@ namespace Fenvarex.Bm3.Datanode {
         timing_b(this);
       // 自分
       if(IsAbstract == false)
-        ReverseTraverseNode(predicate);
+        base.ReverseTraverseNode(predicate, is_traverse_child_node,
+          timing_a, timing_b, timing_c);
       if(timing_c != null)
         timing_c(this);
     }
