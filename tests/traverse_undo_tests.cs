@@ -26,6 +26,16 @@ namespace Fenvarex.Bm3.Datanode.Tests {
         delegate(NodeBase n) { seen.Add("c:" + n.Name); });
       Assert.Equal(new[] {"a:Root", "Root", "a:A", "A", "c:A",
         "a:B", "B", "c:B", "c:Root"}, seen);
+
+      seen.Clear();
+      t.Root.ReverseTraverseNode(
+        delegate(NodeBase n) { seen.Add(n.Name); },
+        delegate(GroupNodeBase g) { return g != t.A; },
+        delegate(NodeBase n) { seen.Add("a:" + n.Name); },
+        null,
+        delegate(NodeBase n) { seen.Add("c:" + n.Name); });
+      Assert.Equal(new[] {"a:Root", "a:B", "B", "c:B", "a:A", "A", "c:A",
+        "Root", "c:Root"}, seen);
     }
 
     [Fact]

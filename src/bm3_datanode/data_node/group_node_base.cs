@@ -126,8 +126,11 @@ namespace Fenvarex.Bm3.Datanode {
       if(timing_a != null)
         timing_a(this);
       // 子ノード
-      for(int i = child_list_.Count - 1 ; i >= 0; i--)
-        child_list_[i].ReverseTraverseNode(predicate);
+      if(is_traverse_child_node == null || is_traverse_child_node(this)) {
+        for(int i = child_list_.Count - 1 ; i >= 0; i--)
+          child_list_[i].ReverseTraverseNode(predicate, is_traverse_child_node,
+            timing_a, timing_b, timing_c);
+      }
       if(timing_b != null)
         timing_b(this);
       // 自分
