@@ -169,7 +169,6 @@ namespace Fenvarex.Bm3.Datanode {
         ForwardTraverseNode(delegate(NodeBase node) {
           node_list.Add(node);
         });
-        max_x = -100000;
         foreach(NodeBase node in node_list)
           max_x = Math.Max(max_x, node.GlobalPosition.x_);
       }

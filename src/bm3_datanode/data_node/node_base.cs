@@ -530,8 +530,8 @@ namespace Fenvarex.Bm3.Datanode
         public static vector3d AlignPosition(vector3d src)
         {
             vector3d dst = src.clone();
-            dst.x_ = (float)(((int)dst.x_ / PositionAlign) * PositionAlign);
-            dst.y_ = (float)(((int)dst.y_ / PositionAlign) * PositionAlign);
+            dst.x_ = ((int)dst.x_ / PositionAlign) * PositionAlign;
+            dst.y_ = ((int)dst.y_ / PositionAlign) * PositionAlign;
             return (dst);
         }
         #endregion
@@ -564,8 +564,7 @@ namespace Fenvarex.Bm3.Datanode
         {
             using (FileStream f = new FileStream(filename, FileMode.Open))
             {
-                NodeBase n = NodeBase.LoadFromStream<T>(f, parent);
-                return (n);
+                return (NodeBase.LoadFromStream<T>(f, parent));
             }
         }
 
@@ -654,8 +653,7 @@ namespace Fenvarex.Bm3.Datanode
             object[] e = t.GetField(en).GetCustomAttributes(typeof(EnumAttribute), false);
             foreach (EnumAttribute at in e)
             {
-                string es = at.Caption;
-                return (es);
+                return (at.Caption);
             }
             return ("不明");
         }
